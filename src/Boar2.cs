@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to Boar; differences come from Inspector values.
+/// </summary>
+public class Boar2 : Boar
+{
+}
