@@ -44,7 +44,7 @@ public class SkinSelectionButton : SelectionButton
             Unlock = true;
             SkinUnlockManager.Instance.UnlockSkin(skinData.Id);
             playerData.CoinAmount -= skinData.Price;
-            playerData.SkinId = skinData.Id;
+            Singleton<SkinManager>.Instance.SetSkinId(skinData.Id);
             Singleton<OptionsPanel>.Instance.SetTotalCoinText(playerData.CoinAmount);
         }
         else

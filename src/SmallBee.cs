@@ -160,6 +160,7 @@ public class SmallBee : EnemyAI
 
     protected override void Die()
     {
+        state = State.Deadth;
         animator.SetTrigger(state.ToString());
         canAttack = false;
         ResetToIdle();

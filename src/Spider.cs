@@ -32,12 +32,13 @@ public class Spider : WalkerEnemy
 
     protected override void Update()
     {
-        if (state == State.Death)
+        // previousState, as in WalkerEnemy.Update, so the switch still runs once to play the death animation.
+        if (previousState == State.Death)
         {
             return;
         }
 
-        if (target != null && canAttack)
+        if (target != null && canAttack && state != State.Death)
         {
             state = State.Attack;
 

@@ -1,0 +1,7 @@
+public enum BuffType
+{
+    SpeedBoost,
+    JumpBoost,
+    Invincibility,
+    DamageBoost,
+}
