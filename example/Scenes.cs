@@ -237,11 +237,11 @@ public static class Scenes
 
     private static void Hazards()
     {
-        GameObject spike = Thing("Spike", 22f, 0.25f, "Trap");
+        GameObject spike = Thing("Spike", 21f, 0.25f, "Trap");
         spike.Box(1f, 0.5f, trigger: true);
         spike.Anim();
         spike.Add<Spike>(new { countDown = 1f, isDown = false });
-        GameObject fire = Thing("Fire", 24f, 0.5f, "Trap");
+        GameObject fire = Thing("Fire", 23.5f, 0.5f, "Trap");
         fire.Box(0.6f, 1f, trigger: true);
         fire.Anim();
         fire.Add<Fire>(new { countDown = 1f, isOn = true });
@@ -249,7 +249,7 @@ public static class Scenes
         saw.Box(1f, 0.5f, trigger: true);
         saw.Add<Trap>();
 
-        GameObject pivot = Thing("SpikedBall", 29f, 3.2f);
+        GameObject pivot = Thing("SpikedBall", 30.5f, 3.2f);
         var chains = new List<Transform>();
         for (int i = 1; i <= 3; i++) chains.Add(Thing("Chain" + i, 0, 0).transform);
         foreach (Transform chain in chains) chain.SetParent(pivot.transform);
@@ -261,32 +261,32 @@ public static class Scenes
 
     private static void Furniture()
     {
-        GameObject falling = Thing("FallingPlatform", 32f, 1f, layer: Ground);
-        falling.Box(2f, 0.4f);
+        GameObject falling = Thing("FallingPlatform", 34f, 1.2f, layer: Ground);
+        falling.Box(2f, 0.3f);
         falling.Add<Rigidbody2D>(new { isKinematic = true });
         falling.Anim();
         falling.Add<FallingPlatforms>();
 
-        GameObject moving = Thing("MovingPlatform", 36f, 1.2f, layer: Ground);
-        moving.Box(2f, 0.4f);
-        moving.Add<PlatformMovement>(new { moveSpeed = 1f, wayPoints = new List<Transform> { Obj("Waypoint1", 36f, 1.2f).transform, Obj("Waypoint2", 40f, 1.2f).transform } });
+        GameObject moving = Thing("MovingPlatform", 38f, 1.2f, layer: Ground);
+        moving.Box(2f, 0.3f);
+        moving.Add<PlatformMovement>(new { moveSpeed = 1f, wayPoints = new List<Transform> { Obj("Waypoint1", 38f, 1.2f).transform, Obj("Waypoint2", 42f, 1.2f).transform } });
 
-        Thing("Mover", 41f, 3f).Add<GameObjectMovement>(new { moveSpeed = 2f, wayPoints = new List<Transform> { Obj("MoverPoint1", 41f, 3f).transform, Obj("MoverPoint2", 44f, 3f).transform } });
-        Thing("Spinner", 45f, 3f).Add<GameObjectRotation>(new { speed = 90f });
-        GameObject rockHead = Thing("RockHead", 47f, 3f);
+        Thing("Mover", 43f, 3f).Add<GameObjectMovement>(new { moveSpeed = 2f, wayPoints = new List<Transform> { Obj("MoverPoint1", 43f, 3f).transform, Obj("MoverPoint2", 46f, 3f).transform } });
+        Thing("Spinner", 47f, 3f).Add<GameObjectRotation>(new { speed = 90f });
+        GameObject rockHead = Thing("RockHead", 48.5f, 3f);
         rockHead.Anim();
         rockHead.Add<RockHead>();
 
-        GameObject rock = Thing("BreakableRock", 49f, 0.5f, "Breakable", Ground);
+        GameObject rock = Thing("BreakableRock", 50f, 0.5f, "Breakable", Ground);
         rock.Box(1f, 1f);
         rock.Anim(("Break", 0.4f, "DestroyGameObject"));
         rock.Add<Rock_Breakable>(new { hardness = 15 });
-        GameObject crate = Thing("Crate", 51f, 0.5f, "Breakable", Ground);
+        GameObject crate = Thing("Crate", 52f, 0.5f, "Breakable", Ground);
         crate.Box(1f, 1f);
         crate.Anim(("Break", 0.4f, "DestroyGameObject"));
         crate.Add<Breakable>(new { hardness = 10 });
 
-        Thing("Portal", 53f, 1f).Add<Portal>(new { destination = Obj("PortalExit", 0f, 0.5f).transform });
+        Thing("Portal", 53.5f, 1f).Add<Portal>(new { destination = Obj("PortalExit", 0f, 0.5f).transform });
         Thing("FlyingEnemy", 117f, 3f).Add<FlyingEnemy>();
     }
 
