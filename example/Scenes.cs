@@ -103,9 +103,9 @@ public static class Scenes
         LevelUI();
         Audio(Assets.LevelMusic);
 
-        Solid("Ground", 62.5f, -0.5f, 155f, 1f);
+        Solid("Ground", 64.5f, -0.5f, 161f, 1f);
         Solid("WallLeft", -15.5f, 2f, 1f, 4f);
-        Solid("WallRight", 140.5f, 3f, 1f, 6f);
+        Solid("WallRight", 144.5f, 3f, 1f, 6f);
         GameObject block = Obj("PushableBlock", -3f, 0.5f, layer: Pushable);
         block.Box(1, 1);
         block.Add<Rigidbody2D>();
@@ -117,10 +117,10 @@ public static class Scenes
         Furniture();
         Enemies();
 
-        GameObject ramp = Solid("Ramp", 123.59f, 0.675f, 5.4f, 0.5f);
+        GameObject ramp = Solid("Ramp", 127.59f, 0.675f, 5.4f, 0.5f);
         ramp.transform.Rotate(0, 0, 20f);
-        Solid("RaisedFloor", 133f, 0.91f, 14f, 1.82f);
-        GameObject end = Obj("EndPoint", 130f, 2.82f);
+        Solid("RaisedFloor", 137f, 0.91f, 14f, 1.82f);
+        GameObject end = Obj("EndPoint", 134f, 2.82f);
         end.Box(1, 2, trigger: true);
         end.Add<EndPoint>();
     }
@@ -287,7 +287,7 @@ public static class Scenes
         crate.Add<Breakable>(new { hardness = 10 });
 
         Thing("Portal", 53.5f, 1f).Add<Portal>(new { destination = Obj("PortalExit", 0f, 0.5f).transform });
-        Thing("FlyingEnemy", 117f, 3f).Add<FlyingEnemy>();
+        Thing("FlyingEnemy", 123f, 3f).Add<FlyingEnemy>();
     }
 
     /// <summary>A ground enemy with its pen: two bounds its obstacle check sees and the player walks through.</summary>
@@ -329,13 +329,13 @@ public static class Scenes
         spider.Add<ObjectPool>();
         spider.GetComponent<Spider>().Set(new { timeAttack = 2f, poolSize = 3, laserPrefab = Assets.Laser, firePoint = Obj("FirePoint", -0.6f, 0f, spider.transform).transform });
 
-        GameObject plant = Thing("Plant", 104f, 0.4f);
+        GameObject plant = Thing("Plant", 108f, 0.4f);
         plant.Box(0.8f, 0.8f);
         plant.Anim(("Attack", 0.2f, "Shooting"));
         plant.Add<ObjectPool>();
         plant.Add<Plant>(new { range = 5f, targetLayer = 1 << PlayerLayer, bullet = Assets.Pea, pointShooting = Obj("PointShooting", -0.6f, 0f, plant.transform).transform, waitingTime = 1.5f, isLeft = true });
 
-        GameObject bee = Thing("SmallBee", 110f, 2.5f, "Enemy", EnemyLayer);
+        GameObject bee = Thing("SmallBee", 115f, 2.5f, "Enemy", EnemyLayer);
         bee.Circle(0.3f);
         bee.Add<Rigidbody2D>(new { gravityScale = 0f });
         bee.Anim();
@@ -349,7 +349,7 @@ public static class Scenes
             targetLayer = 1 << PlayerLayer, attackCircleCollider = attackCircle, nextWPDistance = 0.2f,
         });
 
-        GameObject spikesRoot = Obj("EnemySpikes", 114f, 0f);
+        GameObject spikesRoot = Obj("EnemySpikes", 120f, 0f);
         GameObject spikes = Thing("Spikes", 0, 0.4f, "Enemy", EnemyLayer);
         spikes.transform.SetParent(spikesRoot.transform, false);
         spikes.Box(0.8f, 0.8f);

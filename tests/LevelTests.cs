@@ -9,7 +9,7 @@ public class LevelTests : Started
 
     private static void WalkIntoEndPoint()
     {
-        PlacePlayer(128f, 2.4f);
+        PlacePlayer(132f, 2.4f);
         Run("axis 1", "wait 0.5", "axis 0");
     }
 
@@ -62,7 +62,7 @@ public class LevelTests : Started
         Start();
         EnterLevel1();
         WalkIntoEndPoint();
-        PlacePlayer(126f, 2.4f);
+        PlacePlayer(130f, 2.4f);
         WalkIntoEndPoint();
         Assert.Equal(1, DataManager.Instance.playerData.LevelId);
         Run("wait 1.5", "wait 2");

@@ -74,7 +74,7 @@ public class PlayerTests : Started
     {
         Start();
         EnterLevel1();
-        PlacePlayer(119f);
+        PlacePlayer(123f);
         Run("axis 1", "wait 1.5");
         Vector2 v = Body.velocity;
         Assert.Equal(20f, Mathf.Abs(Vector2.Angle(v, Vector2.right)), 0);

@@ -35,6 +35,26 @@ public abstract class Started : IDisposable
     protected static string Text(string name) => Find(name).GetComponent<TextMeshProUGUI>().text;
     protected static PlayerManager Player => PlayerManager.Instance;
 
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    protected static void WaitFor(Func<bool> condition, float seconds = 5f)
+    {
+        for (int i = 0; i < seconds / 0.02f && !condition(); i++) Run("wait 0.02");
+        Assert.True(condition());
+    }
+
+    /// <summary>A protected or private field of a component, for rules no screen shows.</summary>
+    protected static object Field(object obj, string name)
+    {
+        for (Type t = obj.GetType(); t != null; t = t.BaseType)
+        {
+            var f = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            if (f != null) return f.GetValue(obj);
+        }
+        throw new ArgumentException(name);
+    }
+
+    protected static int Health => Player.PlayerDamageable.Health;
+
     /// <summary>Puts the player at x on the ground (a test's set-up, where a walk would pass other things first).</summary>
     protected static void PlacePlayer(float x, float y = 0.5f)
     {
