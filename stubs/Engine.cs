@@ -227,7 +227,6 @@ namespace UnityEngine
                 case WaitForSeconds _: return Now >= co.due - 1e-4;
                 case WaitUntil until: return until.predicate();
                 case Coroutine other: return other.done;
-                case AsyncOperation op: return op.isDone;
                 default: return true;
             }
         }

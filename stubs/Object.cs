@@ -182,7 +182,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -208,7 +207,6 @@ namespace UnityEngine
             get => new Quaternion { angle = worldAngle };
             set => localAngle = value.angle - (parentTransform == null ? 0f : parentTransform.worldAngle);
         }
-        public Quaternion localRotation { get => new Quaternion { angle = localAngle }; set => localAngle = value.angle; }
         public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 right => Rotated(Vector2.right, worldAngle);
 
@@ -255,9 +253,6 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A UI object's transform: the anchored position is the local position.</summary>
-    public class RectTransform : Transform
-    {
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-    }
+    /// <summary>A UI object's transform: its anchored position is its local position.</summary>
+    public class RectTransform : Transform { }
 }

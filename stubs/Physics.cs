@@ -24,16 +24,12 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
-        public Transform transform => gameObject.transform;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 normal { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
@@ -113,15 +109,12 @@ namespace UnityEngine
         private static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
         private static HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>();
         private static HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)>();
-        private static readonly Dictionary<(GameObject, GameObject), (Collider2D, Collider2D)> contactColliders =
-            new Dictionary<(GameObject, GameObject), (Collider2D, Collider2D)>();
 
         internal static void Clear()
         {
             ignored.Clear();
             triggers.Clear();
             contacts.Clear();
-            contactColliders.Clear();
         }
 
         public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
@@ -188,7 +181,6 @@ namespace UnityEngine
                         Vector2? pen = Penetration(a, b);
                         if (pen == null) continue;
                         touching.Add(Pair(a.gameObject, b.gameObject));
-                        contactColliders[Pair(a.gameObject, b.gameObject)] = (a, b);
                         Resolve(ra, pen.Value * (bothDynamic ? 0.5f : 1f));
                         if (bothDynamic) Resolve(rb, -pen.Value * 0.5f);
                     }
@@ -235,10 +227,9 @@ namespace UnityEngine
 
         private static void Collide((GameObject, GameObject) pair, string message)
         {
-            contactColliders.TryGetValue(pair, out var cols);
             var (a, b) = pair;
-            if (!a.destroyed) Engine.SendToObject(a, message, new Collision2D { gameObject = b, collider = cols.Item1?.gameObject == b ? cols.Item1 : cols.Item2 });
-            if (!b.destroyed) Engine.SendToObject(b, message, new Collision2D { gameObject = a, collider = cols.Item1?.gameObject == a ? cols.Item1 : cols.Item2 });
+            if (!a.destroyed) Engine.SendToObject(a, message, new Collision2D { gameObject = b });
+            if (!b.destroyed) Engine.SendToObject(b, message, new Collision2D { gameObject = a });
         }
 
         private static bool InMask(Collider2D c, int layerMask) => (layerMask & (1 << c.gameObject.layer)) != 0;
@@ -252,12 +243,10 @@ namespace UnityEngine
             {
                 if (!Ray(c, origin, dir, out float t, out Vector2 normal) || t > distance || t >= bestDistance) continue;
                 bestDistance = t;
-                best = new RaycastHit2D { collider = c, normal = normal, distance = t, point = origin + dir * t };
+                best = new RaycastHit2D { collider = c, normal = normal };
             }
             return best;
         }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, ~0);
 
         /// <summary>Ray against one shape in the shape's own frame; a ray starting inside hits at distance 0.</summary>
         private static bool Ray(Collider2D c, Vector2 origin, Vector2 dir, out float t, out Vector2 normal)
@@ -318,7 +307,7 @@ namespace UnityEngine
                 foreach (Collider2D c in candidates)
                 {
                     Vector2? pen = Penetration(box, c);
-                    if (pen != null) return new RaycastHit2D { collider = c, normal = pen.Value.normalized, distance = t, point = origin + dir * t };
+                    if (pen != null) return new RaycastHit2D { collider = c, normal = pen.Value.normalized };
                 }
             }
             return default;

@@ -138,7 +138,6 @@ namespace UnityEngine
     {
         internal string sceneName;
         public bool allowSceneActivation { get; set; } = true;
-        public bool isDone { get; internal set; }
     }
 }
 
@@ -194,7 +193,6 @@ namespace UnityEngine.SceneManagement
                 active = op.sceneName;
                 Engine.SceneLoaded = true;
                 Engine.Build(scenes[op.sceneName]);
-                op.isDone = true;
             }
         }
     }

@@ -133,11 +133,7 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        public static void Kill(this Tween t, bool complete = false)
-        {
-            t.killed = true;
-            if (complete) t.onComplete?.Invoke();
-        }
+        public static void Kill(this Tween t) => t.killed = true;
 
         public static bool IsActive(this Tween t) => t != null && !t.killed && !t.complete;
     }
