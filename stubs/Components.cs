@@ -81,9 +81,10 @@ namespace UnityEngine
         public float volume = 1f;
         public bool isPlaying { get; private set; }
 
+        /// <summary>Starts within the first frame, after the Start calls that may mute it.</summary>
         internal override void EngineAwake()
         {
-            if (playOnAwake && clip != null) Play();
+            if (playOnAwake && clip != null) Engine.AddTimer(this, null, 0f, -1f, Play);
         }
 
         public void Play()
