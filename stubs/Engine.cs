@@ -63,7 +63,15 @@ namespace UnityEngine
         {
             if (go.isAsset) return;
             Objects.Add(go);
-            if (builds.Count > 0) builds.Peek().Add(go);
+            Deferred(go);
+        }
+
+        /// <summary>During a build, the object waits in the build's list; false when nothing is being built.</summary>
+        private static bool Deferred(GameObject go)
+        {
+            if (builds.Count == 0) return false;
+            if (!builds.Peek().Contains(go)) builds.Peek().Add(go);
+            return true;
         }
 
         internal static void Added(Component c)
@@ -71,11 +79,7 @@ namespace UnityEngine
             GameObject go = c.gameObject;
             if (go.isAsset) return;
             if (c is MonoBehaviour mb) Behaviours.Add(mb);
-            if (builds.Count > 0)
-            {
-                if (!builds.Peek().Contains(go)) builds.Peek().Add(go);
-            }
-            else Wake(c);
+            if (!Deferred(go)) Wake(c);
         }
 
         internal static void Wake(Component c)
@@ -107,9 +111,8 @@ namespace UnityEngine
             {
                 if (nowActive)
                 {
-                    if (!g.activeInHierarchy) continue;
-                    if (builds.Count > 0) { if (!builds.Peek().Contains(g)) builds.Peek().Add(g); }
-                    else foreach (Component c in g.components.ToList()) Wake(c);
+                    if (g.activeInHierarchy && !Deferred(g))
+                        foreach (Component c in g.components.ToList()) Wake(c);
                 }
                 else
                 {
