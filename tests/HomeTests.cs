@@ -35,12 +35,15 @@ public class HomeTests : Started
     }
 
     [Fact]
-    public void ALockedLevelIgnoresClicks()
+    public void ALockedLevelIgnoresClicksAndQuitEndsTheGameAndSaves()
     {
         Start();
         Run("click Play", "click Level2", "wait 1.5");
         Assert.Equal("Home", Scene);
         Assert.Null(Find("TransitionBG"));
+        Run("click Back", "click Quit");
+        Assert.False(Game.Running);
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(save, "playerData.json")));
     }
 
     [Fact]

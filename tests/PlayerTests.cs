@@ -34,6 +34,18 @@ public class PlayerTests : Started
     }
 
     [Fact]
+    public void MovingDuringAPunchTurnsItIntoAttackWalkThatEndsWalking()
+    {
+        Start();
+        EnterLevel1();
+        Run("mouse 0", "axis 1", "wait 0.1");
+        Assert.Equal(PlayerManager.State.attackWalk, Player.GetState());
+        Assert.Equal(8, Player.GetComponent<Animator>().GetInteger("state"));
+        Run("wait 0.5");
+        Assert.Equal(PlayerManager.State.walking, Player.GetState());
+    }
+
+    [Fact]
     public void AThrownRockFliesTheWayThePlayerFacesThenFallsAndGoesBackToThePool()
     {
         Start();
