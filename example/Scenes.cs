@@ -211,8 +211,9 @@ public static class Scenes
 
         GameObject door = Obj("Door", 14f, 1.5f);
         door.Box(1.6f, 3f, trigger: true);
-        Thing("DoorBlock", 0, 0, layer: Ground).transform.SetParent(door.transform, false);
-        door.transform.GetChild(0).gameObject.Box(0.6f, 3f);
+        GameObject block = Thing("DoorBlock", 0, 0, layer: Ground);
+        block.transform.SetParent(door.transform, false);
+        block.Box(0.6f, 3f);
         door.Add<Door>(new { endPoint = Obj("DoorEnd", 14f, 4.5f).transform, duration = 2f, isUp = true });
 
         GameObject chest = Thing("Chest", 18f, 0.4f, layer: Ground);

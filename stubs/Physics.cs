@@ -168,13 +168,14 @@ namespace UnityEngine
             }
 
             List<Collider2D> all = Colliders();
+            Dictionary<Collider2D, Rigidbody2D> body = all.ToDictionary(c => c, c => c.Body);
             var solid = all.Where(c => !c.isTrigger).ToList();
             var touching = new HashSet<(GameObject, GameObject)>();
             for (int iteration = 0; iteration < 4; iteration++)
-                foreach (Collider2D a in solid.Where(c => Dynamic(c.Body)))
+                foreach (Collider2D a in solid.Where(c => Dynamic(body[c])))
                     foreach (Collider2D b in solid)
                     {
-                        Rigidbody2D ra = a.Body, rb = b.Body;
+                        Rigidbody2D ra = body[a], rb = body[b];
                         if (ra == rb || ignored.Contains((a, b))) continue;
                         bool bothDynamic = Dynamic(rb);
                         if (bothDynamic && a.GetHashCode() > b.GetHashCode()) continue;
@@ -190,8 +191,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if (!(a.isTrigger || b.isTrigger) || ignored.Contains((a, b)) || a.Body == b.Body) continue;
-                    if (Penetration(a, b) != null) nowTriggers.Add(a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a));
+                    if (!(a.isTrigger || b.isTrigger) || ignored.Contains((a, b)) || body[a] == body[b]) continue;
+                    if (Penetration(a, b) != null) nowTriggers.Add(Pair(a, b));
                 }
 
             foreach (var (a, b) in nowTriggers)
@@ -206,7 +207,8 @@ namespace UnityEngine
             contacts = touching;
         }
 
-        private static (GameObject, GameObject) Pair(GameObject a, GameObject b) => a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
+        /// <summary>One order for a pair, so this step's pairs match the last step's.</summary>
+        private static (T, T) Pair<T>(T a, T b) => a.GetHashCode() < b.GetHashCode() ? (a, b) : (b, a);
 
         /// <summary>Pushes the body out and stops its velocity into the surface; friction holds it on a floor.</summary>
         private static void Resolve(Rigidbody2D rb, Vector2 push)
@@ -290,7 +292,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>Sweeps an unrotated box in small steps; the first overlap is the hit, its normal the push out.</summary>
+        /// <summary>Sweeps the box in ten steps; the first overlap is the hit, its normal the push out.</summary>
         public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
         {
             var probe = new GameObject("BoxCast", false, true);

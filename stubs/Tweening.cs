@@ -26,6 +26,7 @@ namespace DG.Tweening
         internal bool started, killed, complete;
 
         internal float FullDuration => duration * loops;
+        internal bool TargetGone => target is object && target == null;
 
         /// <summary>Moves the tween to elapsed seconds since its start; true once it has completed.</summary>
         internal virtual bool Advance(double elapsed)
@@ -69,7 +70,7 @@ namespace DG.Tweening
             foreach (var (at, tween) in items.ToList())
             {
                 if (tween.complete || tween.killed || elapsed < at) continue;
-                if (tween.target is object && tween.target == null) { tween.killed = true; continue; }
+                if (tween.TargetGone) { tween.killed = true; continue; }
                 if (tween.Advance(elapsed - at)) tween.Finish();
             }
             return elapsed >= duration - 1e-4;
@@ -97,7 +98,7 @@ namespace DG.Tweening
             foreach (Tween tween in running.ToList())
             {
                 if (tween.killed || tween.complete) continue;
-                if (tween.target is object && tween.target == null) { tween.killed = true; continue; }
+                if (tween.TargetGone) { tween.killed = true; continue; }
                 if (tween.Advance(Time.time - tween.start)) tween.Finish();
             }
             running.RemoveAll(t => t.killed || t.complete);
