@@ -4,6 +4,7 @@ using Xunit;
 public class EnemyTests : Started
 {
     private static T Enemy<T>(string name) => Find(name).GetComponent<T>();
+    private static float Facing(EnemyAI enemy) => ((Vector2)Field(enemy, "direction")).x;
     private static string State(string name) => Field(Enemy<EnemyAI>(name), "state").ToString();
 
     /// <summary>Next to the enemy, facing it, and punching.</summary>
@@ -11,6 +12,17 @@ public class EnemyTests : Started
     {
         PlacePlayer(Find(name).transform.position.x - 1.1f);
         Run("axis 1", "wait 0.02", "axis 0", "mouse 0", "wait 0.5");
+    }
+
+    /// <summary>Standing at x, the player is hurt once, then not again for quiet seconds, then again within late more.</summary>
+    private static void HurtAgainOnlyAfter(float x, float quiet, float late)
+    {
+        PlacePlayer(x);
+        WaitFor(() => Health == 90);
+        Run("wait " + quiet.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Assert.Equal(90, Health);
+        Run("wait " + late.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        Assert.Equal(80, Health);
     }
 
     [Fact]
@@ -55,12 +67,7 @@ public class EnemyTests : Started
     {
         Start();
         EnterLevel1();
-        PlacePlayer(94.8f);
-        WaitFor(() => Health == 90);
-        Run("wait 2");
-        Assert.Equal(90, Health);
-        Run("wait 0.5");
-        Assert.Equal(80, Health);
+        HurtAgainOnlyAfter(94.8f, 2f, 0.5f);
     }
 
     [Fact]
@@ -69,7 +76,7 @@ public class EnemyTests : Started
         Start();
         EnterLevel1();
         var boar = Enemy<Boar>("Boar");
-        PlacePlayer(boar.transform.position.x + 2.5f * ((Vector2)Field(boar, "direction")).x);
+        PlacePlayer(boar.transform.position.x + 2.5f * Facing(boar));
         Run("wait 0.3");
         Assert.Equal("Run", State("Boar"));
         Assert.Equal(3.5f, Field(boar, "speed"));
@@ -89,7 +96,7 @@ public class EnemyTests : Started
         Start();
         EnterLevel1();
         var boar1 = Enemy<Boar>("Boar1");
-        float ahead = ((Vector2)Field(boar1, "direction")).x;
+        float ahead = Facing(boar1);
         PlacePlayer(boar1.transform.position.x + 2.5f * ahead);
         Run("wait 0.3");
         Assert.Equal("Run", State("Boar1"));
@@ -99,7 +106,7 @@ public class EnemyTests : Started
         Assert.Equal("Idle", State("Boar1"));
 
         var boar3 = Enemy<Boar>("Boar3");
-        float behind = -((Vector2)Field(boar3, "direction")).x;
+        float behind = -Facing(boar3);
         PlacePlayer(boar3.transform.position.x + 2.5f * behind);
         Run("wait 0.3");
         Assert.Equal("Run", State("Boar3"));
@@ -111,8 +118,8 @@ public class EnemyTests : Started
         Start();
         EnterLevel1();
         var walker = Enemy<WalkerEnemy>("WalkerEnemy");
-        float first = ((Vector2)Field(walker, "direction")).x;
-        WaitFor(() => ((Vector2)Field(walker, "direction")).x == -first, 10f);
+        float first = Facing(walker);
+        WaitFor(() => Facing(walker) == -first, 10f);
         Assert.Equal(first, walker.transform.localScale.x);
         Assert.InRange(walker.transform.position.x, 54.5f, 59.5f);
     }
@@ -122,13 +129,8 @@ public class EnemyTests : Started
     {
         Start();
         EnterLevel1();
-        PlacePlayer(104.5f);
-        WaitFor(() => Health == 90);
+        HurtAgainOnlyAfter(104.5f, 1.7f, 0.4f);
         Assert.False(Find("Pea(Clone)")?.activeSelf ?? false);
-        Run("wait 1.7");
-        Assert.Equal(90, Health);
-        Run("wait 0.4");
-        Assert.Equal(80, Health);
     }
 
     [Fact]
@@ -136,12 +138,7 @@ public class EnemyTests : Started
     {
         Start();
         EnterLevel1();
-        PlacePlayer(114f);
-        WaitFor(() => Health == 90);
-        Run("wait 1.6");
-        Assert.Equal(90, Health);
-        Run("wait 0.6");
-        Assert.Equal(80, Health);
+        HurtAgainOnlyAfter(114f, 1.6f, 0.6f);
         var bee = Enemy<SmallBee>("SmallBee");
         bee.ChangeHealth(-10);
         Assert.True(bee.GetComponent<Animator>().GetBool("Deadth"));
