@@ -29,6 +29,7 @@ public static class Assets
         ToggleOn = new Sprite("ToggleOn");
         ToggleOff = new Sprite("ToggleOff");
         Rock = Bullet<Rock>("Rock", 0.2f, new { speed = 6f, damage = 10, maxTime = 1.5f });
+        Rock.layer = Projectile;
         Pea = Bullet<Pea>("Pea", 0.15f, new { speed = 4f, damage = 10, maxTime = 3f });
         Laser = Bullet<Laser>("Laser", 0f, new { speed = 8f, damage = 10, maxTime = 1f });
 

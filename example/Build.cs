@@ -10,7 +10,7 @@ using TMPro;
 /// </summary>
 public static class Build
 {
-    public const int Ground = 6, Pushable = 7, PlayerLayer = 8, EnemyLayer = 9, EnemyBounds = 10;
+    public const int Ground = 6, Pushable = 7, PlayerLayer = 8, EnemyLayer = 9, EnemyBounds = 10, Projectile = 11;
 
     public static GameObject Obj(string name, float x = 0, float y = 0, Transform parent = null, bool ui = false, string tag = null, int layer = 0)
     {

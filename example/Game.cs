@@ -18,6 +18,9 @@ public static class Game
     {
         if (saveFolder != null) Application.persistentDataPath = saveFolder;
         Assets.Make();
+        // The project's layer collision matrix: a rock meets only the ground, blocks and enemies.
+        foreach (int layer in new[] { 0, Build.PlayerLayer, Build.EnemyBounds, Build.Projectile })
+            Physics2D.IgnoreLayerCollision(Build.Projectile, layer);
         SceneManager.AddScene("Home", Scenes.Home);
         for (int i = 1; i <= Assets.Levels.levelList.Count; i++) SceneManager.AddScene("Level" + i, Scenes.Level);
         SceneManager.LoadScene("Home");

@@ -330,7 +330,7 @@ public static class Scenes
         spider.Add<ObjectPool>();
         spider.GetComponent<Spider>().Set(new { timeAttack = 2f, poolSize = 3, laserPrefab = Assets.Laser, firePoint = Obj("FirePoint", -0.6f, 0f, spider.transform).transform });
 
-        GameObject plant = Thing("Plant", 108f, 0.4f);
+        GameObject plant = Thing("Plant", 108f, 0.4f, layer: EnemyLayer);
         plant.Box(0.8f, 0.8f);
         plant.Anim(("Attack", 0.2f, "Shooting"));
         plant.Add<ObjectPool>();

@@ -107,6 +107,8 @@ namespace UnityEngine
     {
         private const float Gravity = -9.81f;
         private static readonly HashSet<(Collider2D, Collider2D)> ignored = new HashSet<(Collider2D, Collider2D)>();
+        /// <summary>The project's layer collision matrix: kept across scenes.</summary>
+        private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         private static HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>();
         private static HashSet<(GameObject, GameObject)> contacts = new HashSet<(GameObject, GameObject)>();
 
@@ -117,11 +119,18 @@ namespace UnityEngine
             contacts.Clear();
         }
 
-        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true)
+        public static void IgnoreCollision(Collider2D a, Collider2D b, bool ignore = true) => Ignore(ignored, a, b, ignore);
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => Ignore(ignoredLayers, layer1, layer2, ignore);
+
+        private static void Ignore<T>(HashSet<(T, T)> pairs, T a, T b, bool ignore)
         {
-            if (ignore) { ignored.Add((a, b)); ignored.Add((b, a)); }
-            else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+            if (ignore) { pairs.Add((a, b)); pairs.Add((b, a)); }
+            else { pairs.Remove((a, b)); pairs.Remove((b, a)); }
         }
+
+        private static bool Ignored(Collider2D a, Collider2D b) =>
+            ignored.Contains((a, b)) || ignoredLayers.Contains((a.gameObject.layer, b.gameObject.layer));
 
         private static List<Collider2D> Colliders() =>
             Engine.Objects.SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.Live).ToList();
@@ -176,7 +185,7 @@ namespace UnityEngine
                     foreach (Collider2D b in solid)
                     {
                         Rigidbody2D ra = body[a], rb = body[b];
-                        if (ra == rb || ignored.Contains((a, b))) continue;
+                        if (ra == rb || Ignored(a, b)) continue;
                         bool bothDynamic = Dynamic(rb);
                         if (bothDynamic && a.GetHashCode() > b.GetHashCode()) continue;
                         Vector2? pen = Penetration(a, b);
@@ -191,7 +200,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider2D a = all[i], b = all[j];
-                    if (!(a.isTrigger || b.isTrigger) || ignored.Contains((a, b)) || body[a] == body[b]) continue;
+                    if (!(a.isTrigger || b.isTrigger) || Ignored(a, b) || body[a] == body[b]) continue;
                     if (Penetration(a, b) != null) nowTriggers.Add(Pair(a, b));
                 }
 

@@ -26,6 +26,7 @@ public class PlayerTests : Started
         Run("wait 0.4");
         Assert.Equal(PlayerManager.State.idle, Player.GetState());
         Assert.NotNull(Find("WalkerEnemy"));
+        PlacePlayer(53.6f);
         Run("mouse 1", "wait 0.1");
         Assert.Equal(0f, Body.velocity.x);
         Assert.Equal(PlayerManager.State.throwing, Player.GetState());
