@@ -154,7 +154,7 @@ public static class Scenes
         musicPanel.SetActive(false);
 
         GameObject gameoverPanel = Obj("GameoverPanel", 0, 0, canvas, ui: true);
-        var gameoverBox = (RectTransform)Obj("GameoverBox", 0, 0, gameoverPanel.transform, ui: true).transform;
+        var gameoverBox = (RectTransform)Obj("GameoverBox", 0, 50, gameoverPanel.transform, ui: true).transform;
         var gameover = gameoverPanel.Add<GameoverUI>(new { mainPanel = gameoverBox, coinCollectedText = Text("CoinCollected", gameoverBox, "x0") });
         Btn("Restart", gameoverBox, gameover.OnClickRestartButton, -100, -100);
         Btn("Home", gameoverBox, gameover.OnClickHomeButton, 100, -100);
@@ -322,7 +322,7 @@ public static class Scenes
     {
         Walker<WalkerEnemy>("WalkerEnemy", 57f, null);
         Boar<Boar>("Boar", 65f, new { speedBoost = 2f, runTime = 2f });
-        Boar<Boar1>("Boar1", 73f, new { speedBoost = 2f, runTime = 2f, fleeDistance = 3f });
+        Boar<Boar1>("Boar1", 73f, new { speedBoost = 2f, runTime = 2f, fleeDistance = 3f, targetDetectionRange = 5f });
         Boar<Boar2>("Boar2", 81f, new { speed = 2f, speedBoost = 3f, runTime = 1.5f });
         Boar<Boar3>("Boar3", 89f, new { speedBoost = 2f, runTime = 2f });
 

@@ -18,7 +18,8 @@ public class Boar1 : Boar
         if (target != null && Vector2.Distance(transform.position, target.position) > fleeDistance * 2)
         {
             target = null;
-            state = State.Idle;
+            animator.SetBool(state.ToString(), false);
+            ResetToIdle();
         }
     }
 

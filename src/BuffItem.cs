@@ -9,7 +9,7 @@ public class BuffItem : MonoBehaviour
         animator = GetComponent<Animator>();
     }
     /// <summary>
-    /// The trigger stays enabled, so leaving and re-entering before removal applies the buff again.
+    /// The trigger is disabled, so leaving and re-entering before removal does not apply the buff again.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
@@ -17,6 +17,7 @@ public class BuffItem : MonoBehaviour
         {
             Singleton<PlayerManager>.Instance.PowerUp.Buff(type);
             animator.SetTrigger("Effect");
+            GetComponent<Collider2D>().enabled = false;
         }
     }
     /// <summary>

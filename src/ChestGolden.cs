@@ -32,9 +32,9 @@ public class ChestGolden : Chest
         sequence.Join(itemPanel.DOScale(1f, 0.5f).SetEase(Ease.OutBack));
         // Coins are credited at once, not when the tween finishes.
         Singleton<GameManager>.Instance.SetCoin(coin);
-        // After the one second interval, the two fades are joined so they run together.
+        // After the one second interval, the two fades run together.
         sequence.AppendInterval(1f);
-        sequence.Join(coinIcon.DOFade(0f, 0.5f).SetEase(Ease.Linear));
+        sequence.Append(coinIcon.DOFade(0f, 0.5f).SetEase(Ease.Linear));
         sequence.Join(coinText.DOFade(0f, 0.5f).SetEase(Ease.Linear));
 
     }

@@ -15,7 +15,7 @@ public class GameoverUI : MonoBehaviour
     /// <summary>
     /// The Y position placed in the scene is the target of the slide-in.
     /// </summary>
-    private void Start()
+    private void Awake()
     {
         startValue = mainPanel.localPosition.y;
     }

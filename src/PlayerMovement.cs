@@ -168,7 +168,7 @@ public class PlayerMovement : MonoBehaviour
         
 
         // Ground checks run last and override jumping or falling set above.
-        if (isGrounded || isOnSlope)
+        if (isGrounded)
         {
             if (horizontalInput != 0)
             {

@@ -10,6 +10,7 @@ public class SceneTransition : Singleton<SceneTransition>
     [SerializeField] private Material screenTransitionMaterial;
     [SerializeField] private float transitionTime = 1f;
     [SerializeField] private string propertyName = "_Progress";
+    private Tween progressTween;
 
     public event Action OnStartTransition;
     public event Action OnProgressShownDone;
@@ -40,8 +41,9 @@ public class SceneTransition : Singleton<SceneTransition>
     public void ShowProgress() 
     {
         OnStartTransition?.Invoke();
+        progressTween?.Kill();
         screenTransitionMaterial.SetFloat(propertyName, -1);
-        screenTransitionMaterial.DOFloat(1, propertyName, transitionTime).SetEase(Ease.Linear).OnComplete(() => {
+        progressTween = screenTransitionMaterial.DOFloat(1, propertyName, transitionTime).SetEase(Ease.Linear).OnComplete(() => {
             OnProgressShownDone?.Invoke();
         });
     }
@@ -52,8 +54,9 @@ public class SceneTransition : Singleton<SceneTransition>
     public void HideProgress()
     {
         OnStartTransition?.Invoke();
+        progressTween?.Kill();
         screenTransitionMaterial.SetFloat(propertyName, 1);
-        screenTransitionMaterial.DOFloat(-1, propertyName, transitionTime).SetEase(Ease.Linear).OnComplete(() =>
+        progressTween = screenTransitionMaterial.DOFloat(-1, propertyName, transitionTime).SetEase(Ease.Linear).OnComplete(() =>
         {
             OnProgressHiddenDone?.Invoke();
         });

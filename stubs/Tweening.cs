@@ -1,5 +1,5 @@
 // Stand-in for DOTween: tweens on scaled time with the eases the game names, loops, OnComplete, Kill, IsActive and
-// sequences (Join, AppendInterval). A tween whose target is destroyed is killed.
+// sequences (Append, Join, AppendInterval). A tween whose target is destroyed is killed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -122,6 +122,13 @@ namespace DG.Tweening
             s.items.Add((s.lastStart, t));
             s.duration = Math.Max(s.duration, s.lastStart + t.FullDuration);
             return s;
+        }
+
+        /// <summary>Starts the tween after everything added so far.</summary>
+        public static Sequence Append(this Sequence s, Tween t)
+        {
+            s.lastStart = s.duration;
+            return s.Join(t);
         }
 
         public static Sequence AppendInterval(this Sequence s, float interval)

@@ -104,6 +104,7 @@ public class EnemyTests : Started
         PlacePlayer(45f);
         Run("wait 0.04");
         Assert.Equal("Idle", State("Boar1"));
+        Assert.Equal(1.5f, Field(boar1, "speed"));
 
         var boar3 = Enemy<Boar>("Boar3");
         float behind = -Facing(boar3);

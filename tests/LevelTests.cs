@@ -44,6 +44,7 @@ public class LevelTests : Started
         Assert.NotNull(Find("GameoverPanel"));
         Run("wait 0.6");
         Assert.Equal("x1", Text("CoinCollected"));
+        Assert.Equal(50f, Find("GameoverBox").transform.localPosition.y);
 
         Run("click Restart", "wait 2.2");
         Assert.Equal("Level1", Scene);
