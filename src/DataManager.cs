@@ -39,12 +39,12 @@ public class DataManager : Singleton<DataManager>
     }
     private void Init()
     {
-        LoadPLayerData();
+        LoadPlayerData();
         LoadUnlockablesData();
     }
 
     // Load Player Data
-    private void LoadPLayerData()
+    private void LoadPlayerData()
     {
         playerData = LoadData<PlayerData>(playerFilePath);
 

@@ -9,7 +9,7 @@ public class ObjectPool : MonoBehaviour
     private GameObject prefab;
     private readonly List<GameObject> pool = new List<GameObject>();
 
-    public void Intialize(GameObject prefab, int count)
+    public void Initialize(GameObject prefab, int count)
     {
         this.prefab = prefab;
         for (int i = 0; i < count; i++)

@@ -38,7 +38,7 @@ public class Plant : MonoBehaviour
     private void Start()
     {
         // The pool is filled with 10 bullets here, so objectPool must already be set in Awake.
-        objectPool.Intialize(bullet, 10);
+        objectPool.Initialize(bullet, 10);
         direction = isLeft ? Vector2.left : Vector2.right;
         // The first shot is possible only after waitingTime has passed.
         StartCoroutine(ResetCanAttack());

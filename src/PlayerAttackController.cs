@@ -33,7 +33,7 @@ public class PlayerAttackController : MonoBehaviour
     }
     private void Start()
     {
-        rockPool.Intialize(rockPrefab, rockPoolCount);
+        rockPool.Initialize(rockPrefab, rockPoolCount);
         _collider2D.enabled = false;
     }
     private void Update()

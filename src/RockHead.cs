@@ -12,13 +12,13 @@ public class RockHead : MonoBehaviour
 
     private void Start()
     {
-        StartCoroutine(Bink());
+        StartCoroutine(Blink());
     }
 
     /// <summary>
     /// Eyes stay open 5 s, Blink is true for 0.3 s, then the cycle restarts and clears Blink.
     /// </summary>
-    IEnumerator Bink()
+    IEnumerator Blink()
     {
         animator.SetBool("Blink", false);
 
@@ -27,6 +27,6 @@ public class RockHead : MonoBehaviour
         animator.SetBool("Blink", true);
 
         yield return new WaitForSeconds(0.3f);
-        StartCoroutine(Bink());
+        StartCoroutine(Blink());
     }
 }

@@ -27,7 +27,7 @@ public class Spider : WalkerEnemy
     {
         base.Start();
         // poolSize copies of laserPrefab are prepared, and objectPool comes from Awake.
-        objectPool.Intialize(laserPrefab, poolSize);
+        objectPool.Initialize(laserPrefab, poolSize);
     }
 
     protected override void Update()
