@@ -12,7 +12,7 @@ public class Damageable : MonoBehaviour
     public int Health { get => health;
         // Clamped to 0..MaxHealth, and the health bar updates on every set. For example, 30 of 100
         // shows 0.3.
-        set { health = Mathf.Clamp(value, 0, MaxHealth); Singleton<UIManager>.Instance.ChangeHealthBar((float)Health / (float)MaxHealth); }
+        set { health = Mathf.Clamp(value, 0, MaxHealth); Singleton<UIManager>.Instance.ChangeHealthBar((float)Health / MaxHealth); }
     }
     public bool IsInvincible { get => isInvincible; set => isInvincible = value; }
     public float InvincibilityDuration => invincibilityDuration;

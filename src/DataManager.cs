@@ -72,7 +72,7 @@ public class DataManager : Singleton<DataManager>
     {
         string json = JsonUtility.ToJson(data, true);
         File.WriteAllText(filePath, json);
-        Debug.Log($"Data Saved: " + filePath);
+        Debug.Log("Data Saved: " + filePath);
     }
 
     // Load Data 

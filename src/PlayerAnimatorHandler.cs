@@ -57,7 +57,7 @@ public class PlayerAnimatorHandler : MonoBehaviour
                 PlayAttackWalkAnimation(stateName);
                 break;
             case PlayerManager.State.hurt:
-                PlayAttackHurtAnimation(stateName);
+                PlayHurtAnimation(stateName);
                 break;
             case PlayerManager.State.death:
                 PlayDeathAnimation(stateName);
@@ -70,7 +70,7 @@ public class PlayerAnimatorHandler : MonoBehaviour
         previousState = state;
     }
 
-    private void PlayAttackHurtAnimation(string stateName)
+    private void PlayHurtAnimation(string stateName)
     {
         animator.SetInteger(State, 5);
         animator.SetTrigger(stateName);
@@ -103,23 +103,23 @@ public class PlayerAnimatorHandler : MonoBehaviour
     private void PlayThrowAnimation(string stateName)
     {
         animator.SetInteger(State, 7);
-        animator.SetTrigger($"{stateName}");
+        animator.SetTrigger(stateName);
     }
 
     private void PlayAttackAnimation(string stateName)
     {
         animator.SetInteger(State, 6);
-        animator.SetTrigger($"{stateName}");
+        animator.SetTrigger(stateName);
     }
     private void PlayAttackWalkAnimation(string stateName)
     {
         animator.SetInteger(State, 8);
-        animator.SetTrigger($"{stateName}");
+        animator.SetTrigger(stateName);
     }
     private void PlayDeathAnimation(string stateName)
     {
         animator.SetInteger(State, 9);
-        animator.SetTrigger($"{ stateName}");
+        animator.SetTrigger(stateName);
         // Removes the whole player one second after death starts, letting the clip play.
         Destroy(playerManager.gameObject, 1f);
     }
