@@ -123,14 +123,14 @@ public class GameManager : Singleton<GameManager>
 
     private void SpawnPlayer()
     {
-        GameObject playerTemplate = Instantiate(SkinManager.Instance.GetCurrentSkinData().PrefabTemplate, startPoint.position, Quaternion.identity);
+        GameObject playerObject = Instantiate(SkinManager.Instance.GetCurrentSkinData().PrefabTemplate, startPoint.position, Quaternion.identity);
 
         if (player != null)
         {
             player = null;
         }
  
-        player = playerTemplate.GetComponent<PlayerManager>();
+        player = playerObject.GetComponent<PlayerManager>();
         // The camera follows the new player, and the player must have a PlayerManager component.
         vcam.Follow = player.transform;
     }

@@ -26,22 +26,22 @@ public class KeyDoorController : MonoBehaviour
     public bool UseOfKey(KeyType type)
     {
         // An exact key match is used before a master key, so master keys are kept when possible.
-        var getAvailableKey = slotContainers.FirstOrDefault(x => !x.IsEmpty && x.CurrentItem.Type == type);
-        if (getAvailableKey != null)
+        var keySlot = slotContainers.FirstOrDefault(x => !x.IsEmpty && x.CurrentItem.Type == type);
+        if (keySlot != null)
         {
-            var getKey = getAvailableKey.CurrentItem;
-            getAvailableKey.UseOfItem();
+            var key = keySlot.CurrentItem;
+            keySlot.UseOfItem();
             // Destroying a component ref removes only the Key component, not its GameObject.
-            Destroy(getKey);
+            Destroy(key);
             return true;
         }
         else
         {
             // Master key fallback opens any lock type.
-            getAvailableKey = slotContainers.FirstOrDefault(x => !x.IsEmpty && x.CurrentItem.Type == KeyType.Master);
-            if(getAvailableKey != null)
+            keySlot = slotContainers.FirstOrDefault(x => !x.IsEmpty && x.CurrentItem.Type == KeyType.Master);
+            if(keySlot != null)
             {
-                getAvailableKey.UseOfItem();
+                keySlot.UseOfItem();
                 return true;
             }
         }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class LevelSelectionManager : MonoBehaviour
 {
     [SerializeField] List<LevelSelectionButton> levelSelectionButtons;
-    private LevelUnlockManager levelDataManager;
+    private LevelUnlockManager levelUnlockManager;
 
     void Start()
     {
@@ -18,12 +18,11 @@ public class LevelSelectionManager : MonoBehaviour
     /// </summary>
     void Init()
     {
-        levelDataManager = LevelUnlockManager.Instance;
+        levelUnlockManager = LevelUnlockManager.Instance;
 
         foreach (var levelButton in levelSelectionButtons) 
         {
-            var levelDataId = levelButton.levelData.Id;
-            levelButton.Unlock = levelDataManager.GetUnlockState(levelDataId);
+            levelButton.Unlock = levelUnlockManager.GetUnlockState(levelButton.levelData.Id);
         }
     }
 

@@ -30,8 +30,7 @@ public class SkinSelectionManager : MonoBehaviour
 
         foreach (var skinButton in skinSelectionButtons)
         {
-            var skinDataId = skinButton.skinData;
-            skinButton.Unlock = skinUnlockManager.GetUnlockState(skinDataId.Id);
+            skinButton.Unlock = skinUnlockManager.GetUnlockState(skinButton.skinData.Id);
 
             bool isCurrentSkin = (skinButton.skinData.Id == skinManager.GetSkinId());
 
