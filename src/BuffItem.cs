@@ -21,7 +21,7 @@ public class BuffItem : MonoBehaviour
         }
     }
     /// <summary>
-    /// Not called here; presumably an animation event at the end of the Effect clip.
+    /// Called by an animation event at the end of the Effect clip.
     /// </summary>
     private void DestroyGameObject()
     {

@@ -22,7 +22,7 @@ public class ChestGolden : Chest
         coinText.text = "+" + coin.ToString();
     }
     /// <summary>
-    /// Presumably an animation event, since it is protected and not called here.
+    /// Called by an animation event of the opening clip.
     /// </summary>
     protected void ShowCoinCollected()
     {

@@ -71,8 +71,8 @@ public class Enemy_Spikes : EnemyAI
     }
 
     /// <summary>
-    /// Called from outside this class, not from the loop above; it is the only place that switches
-    /// the attack collider on.
+    /// Called by an animation event of the Attack clip, not from the loop above; it is the only
+    /// place that switches the attack collider on.
     /// </summary>
     protected void EnableAttackCollider()
     {

@@ -98,7 +98,8 @@ public class Plant : MonoBehaviour
     }
 
     /// <summary>
-    /// No bullet is fired if either reference is missing. The call site is outside the shown code.
+    /// No bullet is fired if either reference is missing. Called by an animation event of the
+    /// Attack clip.
     /// </summary>
     private void Shooting()
     {

@@ -75,7 +75,7 @@ public class PlayerAttackController : MonoBehaviour
         Singleton<PlayerManager>.Instance.SetState(PlayerManager.State.throwing);
     }
     /// <summary>
-    /// Likely an animation event; keeps the hitbox active 0.1 seconds.
+    /// Called by an animation event of the attack clip; keeps the hitbox active 0.1 seconds.
     /// </summary>
     private void Punch()
     {        
